@@ -44,7 +44,7 @@ public class AlterScript : MonoBehaviour {
 		}
 	}
 	
-	void FixedUpdate()
+	void Update()
 	{
 		if (summoning && wait == 0)
 		{		

@@ -46,7 +46,7 @@ public class AlterScriptAccept : MonoBehaviour {
 		}
 	}
 	
-	void FixedUpdate()
+	void Update()
 	{
 		if (summoning && wait == 0)
 		{		

@@ -38,7 +38,8 @@ public class PlayerControl : MonoBehaviour
 	public float initScale;
 	public GameObject platform, target, BossTarget;
 	private bool BossFollow;
-	private Transform initPlat, initBoss;
+	private Transform initBoss;
+	private Vector3 initPlat;
 
 	// Platform variables
 	private bool movePlatform = false;
@@ -53,7 +54,7 @@ public class PlayerControl : MonoBehaviour
 
 	private void Awake()
 	{
-		initPlat = platform.transform;
+		initPlat = platform.transform.position;
 		initBoss = GameObject.FindGameObjectWithTag("Enemy").transform;
 		groundCheck = transform.Find("groundCheck");
 		PlayerFollow = transform.Find("PlayerFollow");
@@ -101,13 +102,13 @@ public class PlayerControl : MonoBehaviour
 			float fracJour = distCovered / 30;
 
 			// Moving the platform to its designated position
-			platform.transform.position = Vector3.Lerp(initPlat.position, target.transform.position, fracJour);
+			platform.transform.position = Vector3.Lerp(initPlat, target.transform.position, fracJour);
 
 			// Enables the boss following script
 			BossFollow = true;
 		}
 
-		if(BossFollow)
+		if(BossFollow && GameObject.FindGameObjectWithTag("Enemy"))
 		{
 			// Calls the boss following scrip
 			GameObject.FindGameObjectWithTag("Enemy").GetComponent<BossScript>().follow = true;

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using EZCameraShake;
 using UnityEngine;
 using UnityEngine.UI;
@@ -16,6 +18,13 @@ public class JobTests {
 		Program.Start(level);
 		foreach (string line in lines)
 			Program.Play(line);
+	}
+
+	// Types the keys in frames of two physics steps and of none, as when the frame rate differs from the physics rate.
+	static void Type(params KeyCode[] keys)
+	{
+		for (int i = 0; i < keys.Length; i++)
+			Engine.Frame(new[] { keys[i] }, i % 2 == 0 ? 2 : 0);
 	}
 
 	[Fact]
@@ -71,9 +80,7 @@ public class JobTests {
 		GameObject altar = Find("SummonAltar");
 		Assert.Equal(8, altar.GetComponent<Light>().intensity);
 		Assert.Equal("D", altar.GetComponent<Text>().text);
-		Program.Play("D");
-		Program.Play("E");
-		Program.Play("M");
+		Type(KeyCode.D, KeyCode.E, KeyCode.M);
 		Assert.Equal(0, altar.GetComponent<Light>().intensity);
 		Assert.True(Find("DemonFriend(Clone)"));
 	}
@@ -133,7 +140,7 @@ public class JobTests {
 	[Fact]
 	public void RaisingSpellShakesCameraMovesPlatformAndStartsTheBoss()
 	{
-		Play("2", "RightArrow 40", "R", "I", "S", "E");
+		Play("2", "RightArrow 40", "R", "I", "S", "E", "");
 		CameraShaker shaker = Find("Main Camera").GetComponent<CameraShaker>();
 		Assert.Equal(CameraShakeState.FadingIn, shaker.state);
 		Assert.InRange(Find("Platform").transform.position.y, -3.2f, -3.1f);
@@ -170,17 +177,26 @@ public class JobTests {
 	[Fact]
 	public void DispellingRitualDestroysTheBoss()
 	{
-		Play("1", "RightArrow 100", "20", "B", "A", "N");
+		Play("1", "RightArrow 100", "20");
+		Type(KeyCode.B, KeyCode.A, KeyCode.N);
 		Assert.Null(Find("Boss"));
 		Assert.True(Sounds("success"));
+		// Dispelling the boss after the platform has raised leaves the player's updates running clean.
+		Play("2", "RightArrow 40", "R", "I", "S", "E");
+		StringWriter errors = new StringWriter();
+		Console.SetError(errors);
+		Player.GetComponent<PlayerControl>().Dispell();
+		Program.Play("2");
+		Assert.Equal("", errors.ToString());
 	}
 
 	[Fact]
 	public void AcceptanceRitualSlamsTheBossAndTurnsTheOverlayWhite()
 	{
-		Play("2", "RightArrow 80", "20", "O", "K");
+		Play("2", "RightArrow 80", "20");
+		Type(KeyCode.O, KeyCode.K);
 		Assert.True(Sounds("success"));
-		Program.Play("10");
+		Program.Play("60");
 		Assert.Equal(Color.white, Find("Overlay").GetComponent<Image>().color);
 	}
 

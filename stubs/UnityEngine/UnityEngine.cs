@@ -30,8 +30,9 @@ namespace UnityEngine {
 				Send(b, "Awake");
 		}
 
-		// One frame with these keys held.
-		public static void Frame(IEnumerable<KeyCode> keys)
+		// One frame with these keys held, in which physics steps fixedSteps times (more than once when the frame
+		// rate is below the physics rate, not at all when it is above).
+		public static void Frame(IEnumerable<KeyCode> keys, int fixedSteps = 1)
 		{
 			last = held;
 			held = new HashSet<KeyCode>(keys);
@@ -40,9 +41,12 @@ namespace UnityEngine {
 				b.started = true;
 				Send(b, "Start");
 			}
-			foreach (MonoBehaviour b in All<MonoBehaviour>())
-				Send(b, "FixedUpdate");
-			Step();
+			for (int i = 0; i < fixedSteps; i++)
+			{
+				foreach (MonoBehaviour b in All<MonoBehaviour>())
+					Send(b, "FixedUpdate");
+				Step();
+			}
 			foreach (MonoBehaviour b in All<MonoBehaviour>())
 				Send(b, "Update");
 			Time.time += Time.deltaTime;
