@@ -207,7 +207,7 @@ public class PlayerControl : MonoBehaviour
 		else // Movemont of the platform if the boss is already touching it when the spell is cast. 
 		{
 			// Shakes the screen once when the boss reaches the spell.
-			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraShaker>().ShakeOnce(shakeMag, shakeRough, 1f, 6f);;
+			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraShaker>().ShakeOnce(shakeMag, shakeRough, 1f, 6f);
 			movePlatform = true;
 		}
 			// The summoning sound is skipped if the source is already playing, so repeated casts
