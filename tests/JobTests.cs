@@ -183,10 +183,12 @@ public class JobTests {
 		Assert.True(Sounds("success"));
 		// Dispelling the boss after the platform has raised leaves the player's updates running clean.
 		Play("2", "RightArrow 40", "R", "I", "S", "E");
+		TextWriter stderr = Console.Error;
 		StringWriter errors = new StringWriter();
 		Console.SetError(errors);
 		Player.GetComponent<PlayerControl>().Dispell();
 		Program.Play("2");
+		Console.SetError(stderr);
 		Assert.Equal("", errors.ToString());
 	}
 
